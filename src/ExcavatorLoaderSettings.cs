@@ -1,0 +1,8 @@
+namespace VehicleDynamics
+{
+    public class ExcavatorLoaderSettings : ExcavatorSettings
+    {
+        public bool areTracksBlockingBucketOpening;
+        public bool usesLevelCylinder;
+    }
+}
