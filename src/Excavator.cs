@@ -9,6 +9,7 @@ namespace VehicleDynamics
 
         protected VehiclePhysics.Specialized.ExcavatorLoaderControl excavatorControl;
         protected bool isBlocked;
+        protected Vector3 collisionDirection;
         protected Excavator.JointPhysicsValues SwingValues;
         protected Excavator.JointPhysicsValues BoomValues;
         protected Excavator.JointPhysicsValues ArmValues;

@@ -1,0 +1,7 @@
+namespace VehicleDynamics
+{
+    public interface IExcavatorIgnitionFailure
+    {
+        void SetIgnitionFailure(ExcavatorIgnitionFailure.Cause cause, bool enable);
+    }
+}

@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public interface IExcavatorPriorityModes
+    {
+        ExcavatorPriorityModes.Mode PriorityMode { get; }
+
+        void SetPriorityMode(ExcavatorPriorityModes.Mode mode, float swing, float boom, float arm);
+    }
+}
