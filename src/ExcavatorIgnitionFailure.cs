@@ -56,6 +56,8 @@ namespace VehicleDynamics
                     {
                         this.accelerationCap = 0.0f;
                     }
+                    else
+                        this.accelerationCap = 1f;
                     this.RPMControl.CapAcceleratorToValue(this.accelerationCap);
                     break;
                 case ExcavatorIgnitionFailure.Cause.EnabledAccelerator:
