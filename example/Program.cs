@@ -2,7 +2,7 @@ using System;
 using VehicleDynamics;
 using VehiclePhysics.Specialized;
 
-Vehicle loader = Scene.Build(new ExcavatorLoaderSettings { areTracksBlockingBucketOpening = true }, false);
+Vehicle loader = Scene.Build(new ExcavatorLoaderSettings(), false);
 ExcavatorLoaderControl loaderControl = loader.VehicleBase.GetComponent<ExcavatorLoaderControl>();
 IExcavatorLoader loaderArm = loader.GetInteriorComponent<IExcavatorLoader>();
 loaderArm.SetSwingInput(0.5f);

@@ -25,24 +25,28 @@ public class IgnitionFailureTests
     {
         Vehicle vehicle = Scene.Build(new ExcavatorLoaderSettings(), false);
         IExcavatorIgnitionFailure failure = vehicle.GetInteriorComponent<IExcavatorIgnitionFailure>();
+        IIgnitionController ignition = vehicle.GetInteriorComponent<IIgnitionController>();
         ITracks tracks = vehicle.GetInteriorComponent<ITracks>();
         IExcavator excavator = vehicle.GetInteriorComponent<IExcavator>();
+        ExcavatorLoaderControl control = vehicle.VehicleBase.GetComponent<ExcavatorLoaderControl>();
 
         failure.SetIgnitionFailure(ExcavatorIgnitionFailure.Cause.UnlockedHydraulics, true);
-        vehicle.GetInteriorComponent<IIgnitionController>().SetIgnition(true);
+        ignition.SetIgnition(true);
         tracks.SetTracksInput(1f, 1f);
         excavator.SetSwingInput(0.5f);
         Assert.True(vehicle.GetInteriorComponent<IEngine>().IsWorking());
         Assert.False(tracks.AreTracksMoving());
-        Assert.Equal(0f, vehicle.VehicleBase.GetComponent<ExcavatorLoaderControl>().swingInput);
+        Assert.Equal(0f, control.swingInput);
 
-        vehicle.GetInteriorComponent<IIgnitionController>().SetIgnition(false);
+        ignition.SetIgnition(false);
         failure.SetIgnitionFailure(ExcavatorIgnitionFailure.Cause.UnlockedHydraulics, false);
-        vehicle.GetInteriorComponent<IIgnitionController>().SetIgnition(true);
+        tracks.SetTracksInput(1f, 1f);
+        Assert.False(tracks.AreTracksMoving());
+        ignition.SetIgnition(true);
         tracks.SetTracksInput(1f, 1f);
         excavator.SetSwingInput(0.5f);
         Assert.True(tracks.AreTracksMoving());
-        Assert.Equal(0.5f, vehicle.VehicleBase.GetComponent<ExcavatorLoaderControl>().swingInput);
+        Assert.Equal(0.5f, control.swingInput);
     }
 
     [Fact]

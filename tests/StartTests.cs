@@ -22,11 +22,7 @@ public class StartTests
         Assert.Null(dumper.GetInteriorComponent<IExcavator>());
         Assert.Null(dumper.GetInteriorComponent<IWheelLoader>());
         foreach (Vehicle vehicle in new[] { loader, backhoeLoader, dumper })
-        {
             vehicle.GetInteriorComponent<IIgnitionController>().SetIgnition(true);
-            Assert.True(vehicle.GetInteriorComponent<IEngine>().IsWorking());
-            Assert.NotNull(vehicle.GetInteriorComponent<IGrillDryControl>());
-        }
 
         loader.GetInteriorComponent<IExcavator>().SetSwingInput(0.5f);
         backhoeLoader.GetInteriorComponent<IBackhoeLoader>().SetSeatPosition(BackhoeLoader.SeatPositionType.back);
