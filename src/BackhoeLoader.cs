@@ -37,7 +37,7 @@ namespace VehicleDynamics
         {
             cargoManager = v.GetComponentInChildren<CargoManager>();
             CargoAnchorSwitcher[] anchors = v.GetComponentsInChildren<CargoAnchorSwitcher>();
-            Array.Sort<CargoAnchorSwitcher>(anchors, new Comparison<CargoAnchorSwitcher>(this.SortCargoAnchorSwitcher));
+            Array.Sort(anchors, this.SortCargoAnchorSwitcher);
             frontCargoAnchor = anchors[0];
             backCargoAnchor = anchors[1];
         }
@@ -46,7 +46,7 @@ namespace VehicleDynamics
         {
             float num1 = this.vehicle.transform.InverseTransformPoint(a.transform.position).z;
             float num2 = this.vehicle.transform.InverseTransformPoint(b.transform.position).z;
-            return (double) num1 <= (double) num2 ? 1 : -1;
+            return num1 <= num2 ? 1 : -1;
         }
 
         public BackhoeLoader.SeatPositionType SeatPosition => this.seatPosition;

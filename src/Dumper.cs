@@ -15,12 +15,12 @@ namespace VehicleDynamics
         public static Dumper CreateIfDumper(Vehicle vehicle)
         {
             DumperControl component = vehicle.VehicleBase.GetComponent<DumperControl>();
-            if (component != (Object) null)
+            if (component != null)
             {
                 IEngine interiorComponent = vehicle.GetInteriorComponent<IEngine>();
                 return new Dumper(component, interiorComponent);
             }
-            return (Dumper) null;
+            return null;
         }
 
         private Dumper(DumperControl dumperControl, IEngine engine)

@@ -28,7 +28,7 @@ namespace VehicleDynamics
             this.excavatorControl = vehicle.VehicleBase.GetComponent<ExcavatorLoaderControl>();
             this.collisionCheckers = vehicle.VehicleBase.GetComponentsInChildren<CollisionChecker>(true);
             foreach (CollisionChecker collisionChecker in this.collisionCheckers)
-                collisionChecker.OnCollision += new System.Action(this.OnCollision);
+                collisionChecker.OnCollision += this.OnCollision;
             this.blockersList = new System.Collections.Generic.List<object>();
             this.rateModifiersDict = new System.Collections.Generic.Dictionary<object, float>();
             this.CacheJointsInfo(vehicle);
@@ -205,8 +205,8 @@ namespace VehicleDynamics
                     ++num;
                 this.collisionDirection += this.collisionCheckers[index].CollisionDirection;
             }
-            if ((double) num > 0.0)
-                this.collisionDirection /= (float) num;
+            if (num > 0)
+                this.collisionDirection /= num;
             this.collisionDirection.Normalize();
             this.CollisionFriction(this.collisionDirection != Vector3.zero);
         }

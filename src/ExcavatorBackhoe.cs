@@ -9,7 +9,7 @@ namespace VehicleDynamics
         public ExcavatorBackhoe(ExcavatorBackhoeSettings _settings)
         {
             this.settings = _settings;
-            this.SetSettings((ExcavatorSettings)_settings);
+            this.SetSettings(_settings);
         }
 
         public void SetVehicle(Vehicle vehicle)
@@ -19,11 +19,11 @@ namespace VehicleDynamics
 
         public void SetSwingInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.SwingValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input > 0.0 && (double)vector3.x >= 0.0 || (double)input < 0.0 && (double)vector3.x <= 0.0 || (double)input == 0.0)
+                if (input > 0f && vector3.x >= 0f || input < 0f && vector3.x <= 0f || input == 0f)
                 {
                     this.excavatorControl.swingInput = input;
                     return;
@@ -39,11 +39,11 @@ namespace VehicleDynamics
 
         public void SetBoomInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.BoomValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.BoomValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input < 0.0 && (double)vector3.y <= 0.0 || (double)input > 0.0 && (double)vector3.y >= 0.0 || (double)input == 0.0)
+                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.boomInput = input;
                 }
@@ -66,11 +66,11 @@ namespace VehicleDynamics
 
         public void SetArmInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.ArmValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input < 0.0 && (double)vector3.y <= 0.0 || (double)input > 0.0 && (double)vector3.y >= 0.0 || (double)input == 0.0)
+                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.armInput = input;
                     return;
@@ -87,11 +87,11 @@ namespace VehicleDynamics
         public void SetBucketInput(float input)
         {
             input = -input;
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.RearBucketValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input < 0.0 && (double)vector3.y <= 0.0 || (double)input > 0.0 && (double)vector3.y >= 0.0 || (double)input == 0.0)
+                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.frontBucketInput = input;
                     return;

@@ -40,11 +40,11 @@ namespace VehicleDynamics
                     switch (this.vehicleLockType)
                     {
                         case ExcavatorSettings.IgnitionLockType.NoIgnition:
-                            this.ignitionController.SetBlocked((object)this, enable);
+                            this.ignitionController.SetBlocked(this, enable);
                             break;
                         case ExcavatorSettings.IgnitionLockType.LockHydraulics:
-                            this.tracks.SetBlocked((object)this, enable);
-                            this.excavator.SetBlocked((object)this, enable);
+                            this.tracks.SetBlocked(this, enable);
+                            this.excavator.SetBlocked(this, enable);
                             break;
                     }
                     break;

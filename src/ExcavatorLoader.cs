@@ -10,7 +10,7 @@ namespace VehicleDynamics
         public ExcavatorLoader(ExcavatorLoaderSettings _settings)
         {
             this.settings = _settings;
-            this.SetSettings((ExcavatorSettings)_settings);
+            this.SetSettings(_settings);
         }
 
         public void SetVehicle(Vehicle vehicle)
@@ -22,11 +22,11 @@ namespace VehicleDynamics
 
         public void SetSwingInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.SwingValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input > 0.0 && (double)vector3.x >= 0.0 || (double)input < 0.0 && (double)vector3.x <= 0.0 || (double)input == 0.0)
+                if (input > 0f && vector3.x >= 0f || input < 0f && vector3.x <= 0f || input == 0f)
                 {
                     this.excavatorControl.swingInput = input;
                     return;
@@ -42,11 +42,11 @@ namespace VehicleDynamics
 
         public void SetBoomInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.BoomValues.isWorking = true;
                 float y = this.RoundToZero(this.BoomValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).y;
-                if ((double)input < 0.0 && (double)y <= 0.0 || (double)input > 0.0 && (double)y >= 0.0 || (double)input == 0.0)
+                if (input < 0f && y <= 0f || input > 0f && y >= 0f || input == 0f)
                 {
                     this.excavatorControl.boomInput = input;
                 }
@@ -69,11 +69,11 @@ namespace VehicleDynamics
 
         public void SetArmInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.ArmValues.isWorking = true;
                 float num = !this.settings.usesLevelCylinder ? this.RoundToZero(this.ArmValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).y : this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).z;
-                if ((double)input < 0.0 && (double)num <= 0.0 || (double)input > 0.0 && (double)num >= 0.0 || (double)input == 0.0)
+                if (input < 0f && num <= 0f || input > 0f && num >= 0f || input == 0f)
                 {
                     this.excavatorControl.armInput = input;
                     return;
@@ -89,11 +89,11 @@ namespace VehicleDynamics
 
         public void SetBucketInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.RearBucketValues.isWorking = true;
                 Vector3 vector3 = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if ((double)input < 0.0 && (double)vector3.y <= 0.0 && (double)vector3.z <= 0.0 || (double)input > 0.0 && (double)vector3.y >= 0.0 || (double)input == 0.0)
+                if (input < 0f && vector3.y <= 0f && vector3.z <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.rearBucketInput = input;
                     return;
@@ -109,7 +109,7 @@ namespace VehicleDynamics
 
         public void SetFrontBucketInput(float input)
         {
-            if ((double)input != 0.0 && this.IsOn() && (this.Enabled && this.CanBucketBeOpened() && !this.isBlocked))
+            if (input != 0f && this.IsOn() && (this.Enabled && this.CanBucketBeOpened() && !this.isBlocked))
             {
                 this.FrontBucketValues.isWorking = true;
                 this.excavatorControl.frontBucketInput = input;
@@ -138,7 +138,7 @@ namespace VehicleDynamics
         public float GetOpenBucketPedal()
         {
             float openBucketPedal = 0.0f;
-            if ((double)this.excavatorControl.frontBucketInput > 0.0)
+            if (this.excavatorControl.frontBucketInput > 0f)
                 openBucketPedal = this.excavatorControl.frontBucketInput;
             return openBucketPedal;
         }
@@ -146,7 +146,7 @@ namespace VehicleDynamics
         public float GetCloseBucketPedal()
         {
             float closeBucketPedal = 0.0f;
-            if ((double)this.excavatorControl.frontBucketInput < 0.0)
+            if (this.excavatorControl.frontBucketInput < 0f)
                 closeBucketPedal = Mathf.Abs(this.excavatorControl.frontBucketInput);
             return closeBucketPedal;
         }

@@ -12,7 +12,7 @@ namespace VehicleDynamics
                 return;
             this.IsActive = _enable;
             float rate = this.IsActive ? 0.85f : 1f;
-            this.excavator.SetOverallSpeedRate((object)this, rate);
+            this.excavator.SetOverallSpeedRate(this, rate);
         }
 
         public void SetVehicle(Vehicle vehicle)

@@ -29,7 +29,7 @@ namespace VehicleDynamics
 
         public bool AreTracksMoving()
         {
-            return (double)this.leftInput != 0.0 || (double)this.rightInput != 0.0;
+            return this.leftInput != 0f || this.rightInput != 0f;
         }
     }
 }
