@@ -33,7 +33,7 @@ namespace VehicleDynamics
 
         public void SetDumpInput(float input)
         {
-            float factor = MathUtils.Scale(this.engine.Rpm(), this.engine.IdleRpm, this.engine.MaxRpm, 1f, 1.4f);
+            float factor = MathUtils.Scale(this.engine.Rpm(), this.engine.IdleRpm, this.engine.MaxRpm, 1f, MaxRpmPowerBoostModifier);
             this.dumperControl.contractRate = this.initialDumpContractRate * factor;
             this.dumperControl.extendRate = this.initialDumpExtendRate * factor;
             this.dumperControl.input = this.engine.IsWorking() ? input : 0.0f;

@@ -163,7 +163,7 @@ namespace VehicleDynamics
           ref Excavator.JointPhysicsValues joint)
         {
             input = Mathf.Abs(input);
-            if ((double) input < 0.100000001490116)
+            if (input < 0.1f)
                 joint.hydraulicCompressionLevel = 0.0f;
             else
                 joint.hydraulicCompressionLevel = Mathf.Clamp01(joint.hydraulicCompressionLevel + input * Time.deltaTime);
@@ -228,7 +228,7 @@ namespace VehicleDynamics
 
         private float RoundToZero(float value)
         {
-            return (double) Mathf.Abs(value) <= 0.100000001490116 ? 0.0f : value;
+            return Mathf.Abs(value) <= 0.1f ? 0.0f : value;
         }
 
         protected struct JointPhysicsValues
