@@ -44,9 +44,9 @@ namespace VehicleDynamics
 
         private int SortCargoAnchorSwitcher(CargoAnchorSwitcher a, CargoAnchorSwitcher b)
         {
-            float num1 = this.vehicle.transform.InverseTransformPoint(a.transform.position).z;
-            float num2 = this.vehicle.transform.InverseTransformPoint(b.transform.position).z;
-            return num1 <= num2 ? 1 : -1;
+            float aForward = this.vehicle.transform.InverseTransformPoint(a.transform.position).z;
+            float bForward = this.vehicle.transform.InverseTransformPoint(b.transform.position).z;
+            return aForward <= bForward ? 1 : -1;
         }
 
         public BackhoeLoader.SeatPositionType SeatPosition => this.seatPosition;

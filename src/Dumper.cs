@@ -14,11 +14,10 @@ namespace VehicleDynamics
 
         public static Dumper CreateIfDumper(Vehicle vehicle)
         {
-            DumperControl component = vehicle.VehicleBase.GetComponent<DumperControl>();
-            if (component != null)
+            DumperControl dumperControl = vehicle.VehicleBase.GetComponent<DumperControl>();
+            if (dumperControl != null)
             {
-                IEngine interiorComponent = vehicle.GetInteriorComponent<IEngine>();
-                return new Dumper(component, interiorComponent);
+                return new Dumper(dumperControl, vehicle.GetInteriorComponent<IEngine>());
             }
             return null;
         }

@@ -87,8 +87,8 @@ namespace VehicleDynamics
             else
                 this.rateModifiersDict[identity] = rate;
             this.overallSpeedRate = 1f;
-            foreach (float num in this.rateModifiersDict.Values)
-                this.overallSpeedRate *= num;
+            foreach (float modifier in this.rateModifiersDict.Values)
+                this.overallSpeedRate *= modifier;
             this.excavatorControl.swingRate = this.SwingValues.baseExtendRate * this.SwingValues.modifiedSpeedRate * this.overallSpeedRate;
             this.excavatorControl.boomContractRate = this.BoomValues.baseContractRate * this.BoomValues.modifiedSpeedRate * this.overallSpeedRate;
             this.excavatorControl.boomExtendRate = this.BoomValues.baseExtendRate * this.BoomValues.modifiedSpeedRate * this.overallSpeedRate;
@@ -197,16 +197,16 @@ namespace VehicleDynamics
 
         private void OnCollision()
         {
-            int num = 0;
+            int collidingCheckers = 0;
             this.collisionDirection = Vector3.zero;
             for (int index = 0; index < this.collisionCheckers.Length; ++index)
             {
                 if (this.collisionCheckers[index].CollisionDirection != Vector3.zero)
-                    ++num;
+                    ++collidingCheckers;
                 this.collisionDirection += this.collisionCheckers[index].CollisionDirection;
             }
-            if (num > 0)
-                this.collisionDirection /= num;
+            if (collidingCheckers > 0)
+                this.collisionDirection /= collidingCheckers;
             this.collisionDirection.Normalize();
             this.CollisionFriction(this.collisionDirection != Vector3.zero);
         }

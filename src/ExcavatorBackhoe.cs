@@ -22,8 +22,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.SwingValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input > 0f && vector3.x >= 0f || input < 0f && vector3.x <= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input > 0f && localDirection.x >= 0f || input < 0f && localDirection.x <= 0f || input == 0f)
                 {
                     this.excavatorControl.swingInput = input;
                     return;
@@ -42,8 +42,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.BoomValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.BoomValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.BoomValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input < 0f && localDirection.y <= 0f || input > 0f && localDirection.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.boomInput = input;
                 }
@@ -69,8 +69,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.ArmValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input < 0f && localDirection.y <= 0f || input > 0f && localDirection.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.armInput = input;
                     return;
@@ -90,8 +90,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.RearBucketValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input < 0f && vector3.y <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input < 0f && localDirection.y <= 0f || input > 0f && localDirection.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.frontBucketInput = input;
                     return;

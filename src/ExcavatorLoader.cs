@@ -25,8 +25,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.SwingValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input > 0f && vector3.x >= 0f || input < 0f && vector3.x <= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input > 0f && localDirection.x >= 0f || input < 0f && localDirection.x <= 0f || input == 0f)
                 {
                     this.excavatorControl.swingInput = input;
                     return;
@@ -72,8 +72,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.ArmValues.isWorking = true;
-                float num = !this.settings.usesLevelCylinder ? this.RoundToZero(this.ArmValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).y : this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).z;
-                if (input < 0f && num <= 0f || input > 0f && num >= 0f || input == 0f)
+                float collisionAxis = !this.settings.usesLevelCylinder ? this.RoundToZero(this.ArmValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).y : this.RoundToZero(this.SwingValues.orientationTransform.InverseTransformDirection(this.collisionDirection)).z;
+                if (input < 0f && collisionAxis <= 0f || input > 0f && collisionAxis >= 0f || input == 0f)
                 {
                     this.excavatorControl.armInput = input;
                     return;
@@ -92,8 +92,8 @@ namespace VehicleDynamics
             if (input != 0f && this.IsOn() && (this.Enabled && !this.isBlocked))
             {
                 this.RearBucketValues.isWorking = true;
-                Vector3 vector3 = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
-                if (input < 0f && vector3.y <= 0f && vector3.z <= 0f || input > 0f && vector3.y >= 0f || input == 0f)
+                Vector3 localDirection = this.RoundToZero(this.RearBucketValues.orientationTransform.InverseTransformDirection(this.collisionDirection));
+                if (input < 0f && localDirection.y <= 0f && localDirection.z <= 0f || input > 0f && localDirection.y >= 0f || input == 0f)
                 {
                     this.excavatorControl.rearBucketInput = input;
                     return;
